@@ -320,7 +320,7 @@ namespace GuiXCC
 																						this.separator2,
 																						this.close});
 			this.toolBar1.ButtonSize = new System.Drawing.Size(40, 25);
-			this.toolBar1.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.toolBar1.Dock = System.Windows.Forms.DockStyle.Top;
 			this.toolBar1.DropDownArrows = true;
 			this.toolBar1.ImageList = this.iconeToolbar;
 			this.toolBar1.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -538,9 +538,9 @@ namespace GuiXCC
 		    }
 		    catch(System.Xml.XmlException exc)
 		    {
-			    // Only XmlException is caught. If it occurs before stato is assigned, stato stays
-			    // null and later handlers that use it will fail.
+			    // A broken config.xml records no status: the default one is used.
 			    MessageBox.Show("Error on config.xml file! "+exc);
+			    stato=new Status(System.Windows.Forms.Application.StartupPath + "\\default.xml");
 		    }
 	    }
 
@@ -576,13 +576,9 @@ namespace GuiXCC
 		    foreach (object it in xslList.CheckedItems)
 		    {
 			    ListViewItem t=it as ListViewItem; 
-			    // Rebuilds the key that saveOutAction stored the entry under, the output path.
-			    // With the directory in column 3 and the file name in column 2, "C:\out" and
-			    // "a.html" give "C:\out\a.html". A root directory such as "C:\" already ends in a
-			    // separator, so the result would not match the stored key.
-			    string path=t.SubItems[3].Text+"\\"+t.SubItems[2].Text;
-			    // A missing key yields null here, and the cast and the Transform call would then
-			    // fail.
+			    // Rebuilds the key that saveOutAction stored the entry under, the output path,
+			    // from the directory in column 3 and the file name in column 2.
+			    string path=System.IO.Path.Combine(t.SubItems[3].Text,t.SubItems[2].Text);
 			    XmlLib.XmlUtility xsl=(XmlLib.XmlUtility)stato.Xsls[path];
 			    xsl.PathXML=pathXml.Text;
 			    xsl.Transform();						
@@ -630,11 +626,11 @@ namespace GuiXCC
 				XmlUtilityCheck xsl=new XmlUtilityCheck(pathXml.Text,openFileXsl.FileName,saveFileOut.FileName,false);
 				xsl.trasformazione+= new XmlLib.XmlUtility.XmlEventHandler(this.OnFinishTrans);
 				if (stato.Xsls==null) stato.Xsls=new Hashtable();
-				// The test passes the object while the add uses the output path as key, so it does
-				// not detect a duplicate output. Adding a second stylesheet to an output already
-				// in the table throws ArgumentException.
-				if (!stato.Xsls.Contains(xsl))
-					stato.Xsls.Add(xsl.PathResult,xsl);			
+				// One row and one entry for each output path: a second stylesheet for an output
+				// already listed is not added.
+				if (stato.Xsls.Contains(xsl.PathResult))
+					return;
+				stato.Xsls.Add(xsl.PathResult,xsl);			
 
 				//resetta la lista dei risultati
 				resultList.Items.Clear();
@@ -690,7 +686,7 @@ namespace GuiXCC
 	            // CheckedItems is read while rows are being removed from Items. Removing a row
 	            // changes that collection during the foreach.
 	            xslList.Items.RemoveAt(xslList.Items.IndexOf(t));
-	            string path=t.SubItems[3].Text+"\\"+t.SubItems[2].Text;
+	            string path=System.IO.Path.Combine(t.SubItems[3].Text,t.SubItems[2].Text);
 	            stato.Xsls.Remove(path);
 	        }
 	    }
@@ -768,9 +764,8 @@ namespace GuiXCC
 		    String[] fileNames = (String[])e.Data.GetData(DataFormats.FileDrop);
 		    foreach (string s in fileNames)
 		    {
-			    // The match is case-sensitive and has no dot, so "a.XML" is skipped while a name
-			    // such as "fooxml" is accepted. Only the first match is used.
-			    if (s.EndsWith("xml"))
+			    // A name ending in ".xml", in any case, is taken. Only the first match is used.
+			    if (s.ToLower(System.Globalization.CultureInfo.InvariantCulture).EndsWith(".xml"))
 			    {
 				    pathXml.Text=s;
 				    break;
@@ -813,9 +808,9 @@ namespace GuiXCC
 		    try
 		    {
 				stato.PathFileStatus=path;
-		        // The table is cleared before LoadStatus, so a failed load leaves no entries but
-		        // the old rows stay in xslList.
+		        // The rows are cleared with the table, so a failed load leaves neither.
 		        stato.Xsls.Clear();
+				xslList.Items.Clear();
 				stato.LoadStatus();
 				foreach (Object x in stato.Xsls.Values)
 				{
@@ -828,7 +823,6 @@ namespace GuiXCC
 				// Setting the text raises pathXml_TextChanged, which enables the buttons and
 				// copies the path back into stato when the file exists.
 				pathXml.Text=stato.PathXML;
-				xslList.Items.Clear();
 
 		        foreach(Object x in stato.Xsls.Values)
 		        {
@@ -867,8 +861,8 @@ namespace GuiXCC
 
 	    private void menuItem7_Click(object sender, System.EventArgs e)
 	    {
-	        // The save goes to the path of the last loaded status, which is not set if no status
-	        // has been loaded.
+	        // The save goes to the current status file: the last one loaded, else the default
+	        // status file.
 	        if (xslList.Items.Count!=0)
 	            saveStatus(stato.PathFileStatus);
 	    }
