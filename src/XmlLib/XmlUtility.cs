@@ -1,6 +1,7 @@
 namespace XmlLib
 {
 	using System;
+	using System.Xml.XPath;
 	using System.Xml.Xsl;
 
 	/// <summary>
@@ -52,7 +53,8 @@ namespace XmlLib
 			try
 			{
 				XslCompiledTransform xslt=new XslCompiledTransform();
-				xslt.Load(pathXSL);
+				// Read as a document first: Mono's own load hides a malformed stylesheet's error.
+				xslt.Load(new XPathDocument(pathXSL));
 				xslt.Transform(pathXML,pathResult);
 				e=new XmlEventArgs(true,"written "+pathResult,"");
 			}
