@@ -495,7 +495,7 @@ namespace GuiXCC
 			this.Name = "MainForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "XML Control Center";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.MainForm_Load);
 			this.DragDrop += new System.Windows.Forms.DragEventHandler(this.MainForm_DragDrop);
 			this.DragEnter += new System.Windows.Forms.DragEventHandler(this.MainForm_DragEnter);
 			this.ResumeLayout(false);
@@ -513,7 +513,7 @@ namespace GuiXCC
 		}
 	    #endregion
 
-	    private void Form1_Load(object sender, EventArgs e)
+	    private void MainForm_Load(object sender, EventArgs e)
 	    {
 		    splash sp = new splash();
 		    sp.ShowDialog();
@@ -715,7 +715,7 @@ namespace GuiXCC
 				    toolBar1.Buttons[1].Enabled=true;
 			        toolBar1.Buttons[4].Enabled=true;
 				    errorProvider1.SetError(pathXml, null);
-				    // TextChanged can fire before Form1_Load has created stato.
+				    // TextChanged can fire before MainForm_Load has created stato.
 				    if (stato!=null)
 				        stato.PathXML=pathXml.Text;
 			    }
