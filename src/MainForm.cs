@@ -547,8 +547,7 @@ namespace GuiXCC
 	    private void toolBar1_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 	    {
 		    // The indices follow the order of toolBar1.Buttons. Indices 3 and 5 are separators and
-		    // have no action. Reordering the buttons requires changing these cases and every
-		    // Buttons[1] and Buttons[4] lookup.
+		    // have no action. Reordering the buttons requires changing these cases.
 		    switch (toolBar1.Buttons.IndexOf(e.Button))
 		    {
 			    case 0:openXmlAction();break;
@@ -566,7 +565,7 @@ namespace GuiXCC
 		    xslList.Items.Clear();
 		    stato.Xsls.Clear();
 		    // The transform button stays disabled until a valid source path is entered again.
-		    toolBar1.Buttons[4].Enabled=false;
+		    transform.Enabled=false;
 	    }
 
 
@@ -712,8 +711,8 @@ namespace GuiXCC
 			{
 			    if (System.IO.File.Exists(pathXml.Text))
 			    {
-				    toolBar1.Buttons[1].Enabled=true;
-			        toolBar1.Buttons[4].Enabled=true;
+				    openXsl.Enabled=true;
+			        transform.Enabled=true;
 				    errorProvider1.SetError(pathXml, null);
 				    // TextChanged can fire before MainForm_Load has created stato.
 				    if (stato!=null)
@@ -722,14 +721,14 @@ namespace GuiXCC
 			    else
 			    {
 				    errorProvider1.SetError(pathXml, "this file not exist! ");
-				    toolBar1.Buttons[1].Enabled = false;
-				    toolBar1.Buttons[4].Enabled=false;
+				    openXsl.Enabled = false;
+				    transform.Enabled=false;
 			    }
 			}
 		    else
 		    {                
-			    toolBar1.Buttons[1].Enabled = false;
-			    toolBar1.Buttons[4].Enabled=false;
+			    openXsl.Enabled = false;
+			    transform.Enabled=false;
 		        errorProvider1.SetError(pathXml, null);
 		    }
 	    }
@@ -740,14 +739,14 @@ namespace GuiXCC
 		    // count and NewValue carries the new state.
 		    if (xslList.CheckedItems.Count>0 || e.NewValue.Equals(CheckState.Checked))
 		    {
-				toolBar1.Buttons[4].Enabled=true;
+				transform.Enabled=true;
 			    remXslButton.Enabled=true;
 		    }
 		    // A count of one with NewValue Unchecked means the last checked row is being cleared,
 		    // so transform and remove are disabled.
-		    if (xslList.CheckedItems.Count==1 && ((CheckState.Unchecked)).Equals(e.NewValue))
+		    if (xslList.CheckedItems.Count==1 && CheckState.Unchecked.Equals(e.NewValue))
 		    {
-				toolBar1.Buttons[4].Enabled=false;
+				transform.Enabled=false;
 			    remXslButton.Enabled=false;
 		    }		
 	    }
